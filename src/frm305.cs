@@ -3,6 +3,8 @@ namespace LANNOTRA
 	using System;
 	using System.Drawing; 
 	using System.Windows.Forms;
+	using LANNOTRA.Sys;
+	using Var = LANNOTRA.UI.Resource;
 
 	public class frm305 : System.Windows.Forms.Form
 	{
