@@ -78,6 +78,12 @@ static class Harness
         return done;
     }
 
+    // Run, where every step must run while the window is open.
+    public static void Show(CIO io, bool offline, params Action<Form>[] steps)
+    {
+        Xunit.Assert.Equal(steps.Length, Run(io, offline, steps));
+    }
+
     public static T Find<T>(Form form, string name) where T : Control
     {
         return (T)form.Controls.Find(name, true).Single();

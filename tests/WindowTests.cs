@@ -17,7 +17,7 @@ public class WindowTests
     public void ExecuteOpensTheWindowOfTheModuleID(string id, string window)
     {
         string name = null;
-        Run(Module(id), false, f => name = f.Name);
+        Show(Module(id), false, f => name = f.Name);
         Assert.Equal(window, name);
     }
 
@@ -45,7 +45,7 @@ public class WindowTests
     [InlineData("LC200", "isRemote=1", false, "LC200 Firmware[A010] [Offline Configuration]")]
     public void TitleShowsIDFirmwareAndTheOfflineNote(string id, string remote, bool offline, string title)
     {
-        Run(Module(id, remote), offline, f => Assert.Equal(title, f.Text));
+        Show(Module(id, remote), offline, f => Assert.Equal(title, f.Text));
     }
 
     [Theory]
@@ -55,9 +55,7 @@ public class WindowTests
     public void SetModuleConfigurationWritesTheDataFormatAndKeepsTheWindowOpen(string id, string format)
     {
         CIO io = Module(id, "FF=02");
-        bool open = false;
-        Run(io, false, f => Click(f, "btnSetting"), f => open = f.Visible);
-        Assert.True(open);
+        Show(io, false, f => Click(f, "btnSetting"), f => Assert.True(f.Visible));
         Assert.Equal(new[] { "SetConfig FF=" + format, "!" }, io.commands.Last(c => c[0].StartsWith("SetConfig")));
         Assert.Equal(Convert.ToByte(format, 16), io.module.FF);
         Assert.Equal(io.module.FF, io.FF);
@@ -82,7 +80,7 @@ public class WindowTests
     [InlineData("LC200")]
     public void EventLogTabIsRemovedWithoutDebug(string id)
     {
-        Run(Module(id, "ifDebug=0"), false, f =>
+        Show(Module(id, "ifDebug=0"), false, f =>
         {
             Assert.Empty(f.Controls.Find("lstEvent", true));
             Assert.DoesNotContain("tbEvent", Find<TabControl>(f, "tabAI").TabPages.Cast<TabPage>().Select(p => p.Name));
@@ -98,7 +96,7 @@ public class WindowTests
         Document.logPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         CIO io = Module(id);
         int logged = 0;
-        Run(io, false,
+        Show(io, false,
             f => Find<CheckBox>(f, "ckLogOption").Checked = true,
             f => EventCenter.RaiseConfig(0, "Cmd", "Reply"),
             f =>
@@ -149,7 +147,7 @@ public class WindowTests
     [InlineData("LC200")]
     public void ErrorsRaisedWhileActiveAreShown(string id)
     {
-        Run(Module(id), false, f => EventCenter.Raise("Lost", "Read failed"));
+        Show(Module(id), false, f => EventCenter.Raise("Lost", "Read failed"));
         EventCenter.Raise("After", "Closed");
         Assert.Equal(new[] { "Read failed" }, Boxes);
     }
@@ -161,7 +159,7 @@ public class WindowTests
     public void AboutListsTheVersions(string id)
     {
         string[] about = null;
-        Run(Module(id), false, f => about = Find<ListBox>(f, "lstAbout").Items.Cast<string>().ToArray());
+        Show(Module(id), false, f => about = Find<ListBox>(f, "lstAbout").Items.Cast<string>().ToArray());
         string own = typeof(LC_IO).Assembly.GetName().Version.ToString();
         string stubs = typeof(CIO).Assembly.GetName().Version.ToString();
         Assert.Equal(new[] { "LC_IO.dll Version :" + own }.Concat(Enumerable.Repeat("Stubs.dll Version :" + stubs, 4)), about);
@@ -175,7 +173,7 @@ public class WindowTests
     {
         Document.logPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         CIO io = Module(id, "LogProtocol=1");
-        Run(io, false, f => Assert.NotNull(Handlers()));
+        Show(io, false, f => Assert.NotNull(Handlers()));
         Assert.Null(Handlers());
         // The monitor may finish its pass after the file is written.
         string[] saved = File.ReadAllLines(Path.Combine(Document.logPath, file));
@@ -183,7 +181,7 @@ public class WindowTests
         Assert.Equal(new[] { id }, File.ReadAllLines(Path.Combine(Document.logPath, "ModbusModuleList.txt")));
 
         Document.logPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-        Run(Module(id, "LogProtocol=0"), false);
+        Show(Module(id, "LogProtocol=0"), false);
         Assert.False(Directory.Exists(Document.logPath));
     }
 
