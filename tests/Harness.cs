@@ -10,7 +10,7 @@ using LANNOTRA;
 
 static class Harness
 {
-    // Captions of the message boxes that were open and closed during the last run.
+    // Captions of the message boxes (and any other dialog) closed during the last run.
     public static List<string> Boxes = new List<string>();
 
     // A CIO built from a module file holding the base keys of the ID, then the extra lines
@@ -37,7 +37,7 @@ static class Harness
         Timer closer = new Timer { Interval = 40 };
         closer.Tick += (s, e) =>
         {
-            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !f.Name.StartsWith("frm")).ToList())
             {
                 if (closed.Add(box))
                     Boxes.Add(box.Text);
@@ -58,14 +58,16 @@ static class Harness
                     steps[done++](form);
                     return;
                 }
+                script.Stop();
+                if (form != null && !form.IsDisposed && form.Visible)
+                    Click(form, "btnExit");
             }
             catch (Exception exc)
             {
-                error = exc;
+                script.Stop();
+                error = error ?? exc;
+                form?.Close();
             }
-            script.Stop();
-            if (form != null && !form.IsDisposed && form.Visible)
-                Click(form, "btnExit");
         };
         closer.Start();
         script.Start();
@@ -100,9 +102,9 @@ static class Harness
         button.PerformClick();
     }
 
-    // The texts of the labels on the Configuration page that have no name (the switch labels).
-    public static string[] SwitchLabels(Form form)
+    // The labels on the Configuration page that have no name: the switch labels.
+    public static Label[] SwitchLabels(Form form)
     {
-        return Find<TabPage>(form, "tbConfiguration").Controls.OfType<Label>().Where(l => l.Name == "").Select(l => l.Text).ToArray();
+        return Find<TabPage>(form, "tbConfiguration").Controls.OfType<Label>().Where(l => l.Name == "").ToArray();
     }
 }

@@ -44,7 +44,7 @@ public class Lc305Tests
         Show(io, false,
             f =>
             {
-                Assert.Equal(new[] { "INIT True(AA=0)", "AA = 96 + Rotoary + 16", "Hardware Configure", "Modbus RTU" }, SwitchLabels(f));
+                Assert.Equal(new[] { "INIT True(AA=0)", "AA = 96 + Rotoary + 16", "Hardware Configure", "Modbus RTU" }, SwitchLabels(f).Select(l => l.Text));
                 Assert.False(Find<Button>(f, "btnSetting").Enabled);
                 Assert.Equal("Base =  96 (0x60)", Find<Label>(f, "lbBase").Text);
                 Assert.True(Find<TabPage>(f, "tbConfiguration").Controls.OfType<dipSwCtrl>().Single().Visible);
@@ -52,7 +52,7 @@ public class Lc305Tests
             },
             f =>
             {
-                Assert.Equal(new[] { "INIT False", "AA =96 + Rotoary", "Software Configure", "DCON" }, SwitchLabels(f));
+                Assert.Equal(new[] { "INIT False", "AA =96 + Rotoary", "Software Configure", "DCON" }, SwitchLabels(f).Select(l => l.Text));
                 Assert.True(Find<Button>(f, "btnSetting").Enabled);
             });
     }

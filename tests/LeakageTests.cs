@@ -179,6 +179,7 @@ public class LeakageTests
             TabPage page = Find<TabPage>(f, "tbConfiguration");
             Assert.Equal(switches, page.Controls.OfType<dipSwCtrl>().Single().Visible);
             Assert.Equal(switches, Find<Label>(f, "lbBase").Visible);
+            Assert.All(SwitchLabels(f), l => Assert.Equal(switches, l.Visible));
             Assert.Equal(!switches, page.Controls.OfType<iniComment>().Any());
             Assert.Equal(switches ? "Set" : "Write Configurations to I/O Module", Find<Button>(f, "btnSetting").Text);
         });
