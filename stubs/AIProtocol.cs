@@ -47,11 +47,12 @@ namespace Protocol
         // "M" Momentary (1), "L" Latched (2).
         public static short EnableAI_ChAlarmMode(CIO io, ref CmdDebug cmd, short ch, string mode)
         {
+            string command = "EnableAlarm CH" + ch + " " + mode;
             int value = "_ML".IndexOf(mode);
             if (value < 1 || mode.Length != 1)
-                return Send(io, ref cmd, "EnableAlarm CH" + ch + " " + mode, "?", -1);
+                return Send(io, ref cmd, command, "?", -1);
             io.module.alarmMode = (short)value;
-            return Send(io, ref cmd, "EnableAlarm CH" + ch + " " + mode, "!", 0);
+            return Send(io, ref cmd, command, "!", 0);
         }
 
         public static short DisableAI_ChAlarm(CIO io, ref CmdDebug cmd, short ch)
@@ -80,10 +81,11 @@ namespace Protocol
         // 0 disabled, 1..250 seconds, 251 continuous.
         public static short SetBeeperConfig(CIO io, ref CmdDebug cmd, ushort beeper)
         {
+            string command = "SetBeeper " + beeper;
             if (beeper > 251)
-                return Send(io, ref cmd, "SetBeeper " + beeper, "?", -1);
+                return Send(io, ref cmd, command, "?", -1);
             io.module.beeper = beeper;
-            return Send(io, ref cmd, "SetBeeper " + beeper, "!", 0);
+            return Send(io, ref cmd, command, "!", 0);
         }
 
         public static short GetBeeperConfig(CIO io, ref CmdDebug cmd, ref ushort beeper)

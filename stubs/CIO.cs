@@ -37,8 +37,8 @@ namespace LANNOTRA
             for (int i = 0; i < dip.Length && i < 4; i++)
                 module.dip[i] = (byte)dip[i];
             module.rotary = f.Int("rotary", 0);
-            module.rangeLow = float.Parse(f.Text("rangeLow", "-10"), System.Globalization.CultureInfo.InvariantCulture);
-            module.rangeHigh = float.Parse(f.Text("rangeHigh", "10"), System.Globalization.CultureInfo.InvariantCulture);
+            module.rangeLow = f.Float("rangeLow", -10);
+            module.rangeHigh = f.Float("rangeHigh", 10);
             module.scale = f.Int("scale", 1000);
             module.TT = f.Hex("TT");
             module.FF = f.Hex("FF");

@@ -44,6 +44,11 @@ namespace Utility
             return Int(key, 0) != 0;
         }
 
+        public float Float(string key, float def)
+        {
+            return float.Parse(Text(key, def.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
+        }
+
         // A list of numbers separated by commas; an empty list when the key is missing.
         public float[] Floats(string key)
         {
