@@ -88,21 +88,21 @@ public class WindowTests
     }
 
     [Theory]
-    [InlineData("LC305")]
-    [InlineData("LC291")]
-    [InlineData("LC200")]
-    public void EventLogLogsAllCommandsSavesAndClears(string id)
+    [InlineData("LC305", "SetConfig FF=40==>!")]
+    [InlineData("LC291", "SetConfig FF=00==>!")]
+    [InlineData("LC200", "SetConfig FF=02==>!")]
+    public void EventLogLogsAllCommandsSavesAndClears(string id, string setConfig)
     {
         Document.logPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         CIO io = Module(id);
         int logged = 0;
         Show(io, false,
             f => Find<CheckBox>(f, "ckLogOption").Checked = true,
-            f => EventCenter.RaiseConfig(0, "Cmd", "Reply"),
+            f => Click(f, "btnSetting"),
             f =>
             {
                 ListBox list = Find<ListBox>(f, "lstEvent");
-                Assert.Contains("Cmd==>Reply", list.Items.Cast<string>());
+                Assert.Contains(setConfig, list.Items.Cast<string>());
                 logged = list.Items.Count;
                 Click(f, "btnSaveEvent");
                 Click(f, "btnClear");
@@ -110,7 +110,7 @@ public class WindowTests
             });
         string[] lines = File.ReadAllLines(Path.Combine(Document.logPath, id + ".log"));
         Assert.Equal(logged, lines.Length);
-        Assert.Contains(lines, l => l.EndsWith(" Cmd==>Reply"));
+        Assert.Contains(lines, l => l.EndsWith(" " + setConfig));
     }
 
     [Theory]
