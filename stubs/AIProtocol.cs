@@ -1,6 +1,6 @@
 // Stand-in for the utility's protocol library (AIProtocol) and its AICmd helper. Each call sends
-// its command to the module stand-in, records command and reply in the CIO and the CmdDebug,
-// and raises a config event of grade 0 (title the command, message the reply). 0 is success.
+// its command to the module stand-in and records command and reply in the CmdDebug and the CIO,
+// which reports them as a config event. 0 is success.
 using System;
 using LANNOTRA;
 using LANNOTRA.Sys;
@@ -15,7 +15,6 @@ namespace Protocol
             cmd.command = command;
             cmd.reply = reply;
             io.Record(command, reply);
-            EventCenter.RaiseConfig(0, command, reply);
             return code;
         }
 

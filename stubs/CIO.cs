@@ -63,9 +63,12 @@ namespace LANNOTRA
             Utility.LogProtocol = f.Bool("LogProtocol");
         }
 
+        // Keeps the command with its reply and reports it as a config event of grade 0 (title the
+        // command, message the reply), as the utility's libraries report each command they send.
         public void Record(string command, string reply)
         {
             commands.Add(new string[] { command, reply });
+            EventCenter.RaiseConfig(0, command, reply);
         }
 
         // Writes the session's commands as CSV lines "id,command,reply" to path\fileName.

@@ -48,21 +48,18 @@ namespace LANNOTRA
         }
 
         // Writes format as the module's data format. The module refuses it (non-zero) under
-        // hardware configuration, when DIP switch 2 is off. The command is recorded and reported
-        // as a config event of grade 0, as AIProtocol's are.
+        // hardware configuration, when DIP switch 2 is off. The CIO records and reports the command.
         public short UpdateModuleConfig(byte format)
         {
             string command = "SetConfig FF=" + format.ToString("X2");
             if (!gIO.module.SoftwareConfig)
             {
                 gIO.Record(command, "?");
-                EventCenter.RaiseConfig(0, command, "?");
                 return -1;
             }
             gIO.module.FF = format;
             gIO.FF = format;
             gIO.Record(command, "!");
-            EventCenter.RaiseConfig(0, command, "!");
             ShowConfig();
             return 0;
         }
