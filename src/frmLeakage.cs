@@ -702,6 +702,19 @@ namespace LANNOTRA
             }
         }
 
+        private void cboAlarmThreshold_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            // Under hardware configuration the monitor sets the index from the module with
+            // 'activated' true, so only a choice under software configuration is sent.
+            if (activated && enableSoftwareConfig)
+            {
+                Sys.CmdDebug prevCommand = new Sys.CmdDebug("");
+                short returnCode = AIProtocol.SetLeakIndex(gIO, ref prevCommand, (short)cboAlarmThreshold.SelectedIndex);
+                if (returnCode == 0)
+                    this.GetLeakageIndex();
+            }
+        }
+
         private void GetSoundOffStatus()
         {
             Sys.CmdDebug prevCommand = new Sys.CmdDebug("");
@@ -888,13 +901,16 @@ namespace LANNOTRA
             myCommand = new Sys.CmdDebug("GetPower_Safe_AI");
             returnValue = AIProtocol.GetPower_Safe_AI(gIO, ref myCommand, ref powerOnValue, ref safeValue);
 
-            // The values are stored and split into bits even when the read returns non-zero. In
-            // that case they keep their initial zeros.
-            this.powerONValue = powerOnValue;
-            this.safeValue = safeValue;
+            // The values are stored and split into bits only when the read succeeds. Otherwise
+            // the values last read are kept.
+            if (returnValue == 0)
+            {
+                this.powerONValue = powerOnValue;
+                this.safeValue = safeValue;
 
-            Protocol.toBinary((uint)powerOnValue, gIO.module.doCh, powerOnBit);
-            Protocol.toBinary((uint)safeValue, gIO.module.doCh, safeBit);
+                Protocol.toBinary((uint)powerOnValue, gIO.module.doCh, powerOnBit);
+                Protocol.toBinary((uint)safeValue, gIO.module.doCh, safeBit);
+            }
 
             // There is only one checkbox, so it ends up showing the last channel's bit. With a
             // single DO channel, that is channel 0.
@@ -1256,6 +1272,7 @@ namespace LANNOTRA
             this.cboAlarmThreshold.Name = "cboAlarmThreshold";
             this.cboAlarmThreshold.Size = new System.Drawing.Size(111, 23);
             this.cboAlarmThreshold.TabIndex = 148;
+            this.cboAlarmThreshold.SelectedIndexChanged += new System.EventHandler(this.cboAlarmThreshold_SelectedIndexChanged);
             // 
             // lbSensitive
             // 

@@ -67,6 +67,16 @@ namespace Protocol
             return Send(io, ref cmd, "GetLeakIndex " + software, index.ToString(), 0);
         }
 
+        // Sets the software threshold index, 0..24.
+        public static short SetLeakIndex(CIO io, ref CmdDebug cmd, short index)
+        {
+            string command = "SetLeakIndex " + index;
+            if (index < 0 || index > 24)
+                return Send(io, ref cmd, command, "?", -1);
+            io.module.softwareIndex = index;
+            return Send(io, ref cmd, command, "!", 0);
+        }
+
         // The threshold index in force, the DO status (1 on) and the sound-off button (1 pressed).
         public static short GetSimpleAI_AlarmStatus_DIO(CIO io, ref CmdDebug cmd, ref short index, ref short alarmStatus, ref short soundOff)
         {

@@ -33,7 +33,13 @@ public class LeakageTests
                 io.module.dip[2] = 1;
             },
             f => Assert.True(Find<ComboBox>(f, "cboAlarmThreshold").Enabled));
-        Show(io, false, f => Assert.Equal(13, Find<ComboBox>(f, "cboAlarmThreshold").SelectedIndex));
+        Show(io, false, f =>
+        {
+            Assert.Equal(13, Find<ComboBox>(f, "cboAlarmThreshold").SelectedIndex);
+            Find<ComboBox>(f, "cboAlarmThreshold").SelectedIndex = 20;
+        });
+        Assert.Equal(20, io.module.softwareIndex);
+        Assert.Equal(7, io.module.hardwareIndex);
     }
 
     [Fact]
