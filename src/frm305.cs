@@ -543,8 +543,6 @@ namespace LANNOTRA
         }
         private void ConfigID()
         {
-            int er = 0;
-
             try
             {
                 lbBase.Text = "Base =  96 (0x60)";

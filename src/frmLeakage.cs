@@ -151,8 +151,6 @@ namespace LANNOTRA
 
         private void ConfigID()
         {
-            int index = 0;
-
             try
             {
                 btnSetting.Location = new System.Drawing.Point(tbConfiguration.Width - btnSetting.Width - 30, tbConfiguration.Bottom - btnSetting.Height - 30);
@@ -546,8 +544,6 @@ namespace LANNOTRA
 
             Sys.CmdDebug myCommand;
             myCommand = new Sys.CmdDebug("ReadAI");
-            int[] rawData = new int[32];
-            float[] engData = new float[32];
             float engValue = 0;
             short value = 0;
 
@@ -721,7 +717,6 @@ namespace LANNOTRA
             short alarmStatus = 0;
             short SoundOffStatus = 0;
             short index = 0;
-            byte[] SoundOffBit = new byte[32];
 
             // This runs on every monitor pass. It clears 'activated' so that the ckDO.Checked
             // updates below do not fire SetAI_DOOutput back to the module.
@@ -942,17 +937,15 @@ namespace LANNOTRA
         {
             if (activated)
             {
-                short returnCode = -1;
-
                 Sys.CmdDebug myCommand;
                 myCommand = new Sys.CmdDebug("");
 
                 // Only DO channel 0 is written. This runs only when 'activated' is true, so it
                 // reacts to the user and not to the monitor's refresh.
                 if (ckDO.Checked)
-                    returnCode = AIProtocol.SetAI_DOOutput(gIO, ref myCommand, 0, 1);
+                    AIProtocol.SetAI_DOOutput(gIO, ref myCommand, 0, 1);
                 else
-                    returnCode = AIProtocol.SetAI_DOOutput(gIO, ref myCommand, 0, 0);   
+                    AIProtocol.SetAI_DOOutput(gIO, ref myCommand, 0, 0);   
             }
         }
 
@@ -960,8 +953,7 @@ namespace LANNOTRA
         {
             Sys.CmdDebug myCommand;
             myCommand = new Sys.CmdDebug("");
-            short returnCode = -1;
-            returnCode = AIProtocol.ClearAI_AlarmLatch(gIO, ref myCommand, 0, 0);
+            AIProtocol.ClearAI_AlarmLatch(gIO, ref myCommand, 0, 0);
         }
 
         private void btnPowerOn_Click(object sender, System.EventArgs e)
