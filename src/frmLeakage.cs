@@ -259,12 +259,11 @@ namespace LANNOTRA
 
         private void btnSetting_Click(object sender, System.EventArgs e)
         {
-            byte byIndex = 0x00;
+            byte dataFormatValue = 0x00;
             short returnCode = 0;
-            byIndex = 0x00;
             try
             {
-                returnCode = ioConfig.UpdateModuleConfig(byIndex);
+                returnCode = ioConfig.UpdateModuleConfig(dataFormatValue);
                 if (returnCode != 0)
                 {
                     runFlag = false;
