@@ -707,7 +707,7 @@ namespace LANNOTRA
                     {
                         // AI[0] passes the channel number in. After the call, AI[3] holds the raw
                         // value and Value[0] the converted value.
-                        AI[0] = (int)i;
+                        AI[0] = i;
                         err = AICmd.ReadAI(gIO, ref debug, AI, Value);
 
                         intValue = (short)AI[3];

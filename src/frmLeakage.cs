@@ -658,7 +658,7 @@ namespace LANNOTRA
             {
                 // The module's mode number is used directly as the combo index: 0 Disabled, 1
                 // Momentary, 2 Latched. A value outside 0..2 makes SelectedIndex throw.
-                cboAlarmMode.SelectedIndex = (int)alarmMode;
+                cboAlarmMode.SelectedIndex = alarmMode;
                 this.alarmMode = alarmMode;
                 // The DO checkbox can be driven by hand only while the alarm is disabled.
                 if ( this.alarmMode == 0 )
@@ -693,7 +693,7 @@ namespace LANNOTRA
             {
                 // The index must lie in 0..24 to match the items built from leakTable. Any other
                 // value makes SelectedIndex throw.
-                cboAlarmThreshold.SelectedIndex = (int)index;
+                cboAlarmThreshold.SelectedIndex = index;
             }
         }
 
@@ -833,7 +833,7 @@ namespace LANNOTRA
             ushort beepConfig = 0;
             short returnCode = AIProtocol.GetBeeperConfig(gIO, ref prevCommand, ref beepConfig);
             if (returnCode == 0)
-                cboBeepTime.SelectedIndex = (int)beepConfig;
+                cboBeepTime.SelectedIndex = beepConfig;
 
             activated = true;
         }
