@@ -572,7 +572,7 @@ namespace LANNOTRA
                     // One label per switch, four in all, matching noOfSwitch. The labels are
                     // placed at each switch's position and filled with the switch meaning by
                     // RunMonitor.
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < lbBit.Length; i++)
                     {
                         lbBit[i] = new System.Windows.Forms.Label();
                         lbBit[i].Size = lbBase.Size;

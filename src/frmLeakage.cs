@@ -170,7 +170,7 @@ namespace LANNOTRA
                 // below are then lined up against each switch.
                 lbBase.Location = new Point(dipSW.Left - lbBase.Width - 5, dipSW.Height - dipSW.Top - lbBase.Height);
 
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < lbBit.Length; i++)
                 {
                     lbBit[i] = new Label();
                     lbBit[i].Size = lbBase.Size;
@@ -356,7 +356,7 @@ namespace LANNOTRA
                 }
 
                 // Item i shows leakTable[i]. The module exchanges the index, not the resistance.
-                for (int i = 0; i < 25; i++)
+                for (int i = 0; i < leakTable.Length; i++)
                 {
                     cboAlarmThreshold.Items.Add("[" + i.ToString() + "] " + leakTable[i]);
                 }
