@@ -613,20 +613,20 @@ namespace LANNOTRA
             short err = 0;
             short tStep = 0;
 
-            string[] ButtonNext = new string[4];
-            string[] LabelNext = new string[4];
+            string[] DipMsg = new string[4];
+            string[] NormalMsg = new string[4];
 
-            // Index i holds the text for DIP switch i. ButtonNext is used when the switch reads 1
-            // and LabelNext when it reads 0.
-            ButtonNext[3] = "DCON";
-            ButtonNext[2] = "Software Configure";
-            ButtonNext[1] = "AA = 96 + Rotoary + 16";
-            ButtonNext[0] = "INIT True(AA=0)";
+            // Index i holds the text for DIP switch i. DipMsg is used when the switch reads 1
+            // and NormalMsg when it reads 0.
+            DipMsg[3] = "DCON";
+            DipMsg[2] = "Software Configure";
+            DipMsg[1] = "AA = 96 + Rotoary + 16";
+            DipMsg[0] = "INIT True(AA=0)";
 
-            LabelNext[3] = "Modbus RTU";
-            LabelNext[2] = "Hardware Configure";
-            LabelNext[1] = "AA =96 + Rotoary";
-            LabelNext[0] = "INIT False";
+            NormalMsg[3] = "Modbus RTU";
+            NormalMsg[2] = "Hardware Configure";
+            NormalMsg[1] = "AA =96 + Rotoary";
+            NormalMsg[0] = "INIT False";
 
             bool needRestart = false;
 
@@ -664,31 +664,31 @@ namespace LANNOTRA
                         if (gIO.module.ID.IndexOf("LC") >= 0)
                         {
                             if (dipArray[3] == 1)
-                                lbBit[3].Text = ButtonNext[3];
+                                lbBit[3].Text = DipMsg[3];
                             else
-                                lbBit[3].Text = LabelNext[3];
+                                lbBit[3].Text = NormalMsg[3];
                             if (dipArray[2] == 1)//enable disable config AA=96 + AD
                             {
                                 btnSetting.Enabled = true;
-                                lbBit[2].Text = ButtonNext[2];
+                                lbBit[2].Text = DipMsg[2];
                             }
                             else
                             {
                                 btnSetting.Enabled = false;
-                                lbBit[2].Text = LabelNext[2];
+                                lbBit[2].Text = NormalMsg[2];
                             }
                             if (dipArray[1] == 1)
                             {
-                                lbBit[1].Text = ButtonNext[1];
+                                lbBit[1].Text = DipMsg[1];
                             }
                             else
                             {
-                                lbBit[1].Text = LabelNext[1];
+                                lbBit[1].Text = NormalMsg[1];
                             }
                             if (dipArray[0] == 1)
-                                lbBit[0].Text = ButtonNext[0];
+                                lbBit[0].Text = DipMsg[0];
                             else
-                                lbBit[0].Text = LabelNext[0];
+                                lbBit[0].Text = NormalMsg[0];
                         }
 
                         // A change in the software configuration switch since the last pass flags
